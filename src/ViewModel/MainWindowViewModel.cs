@@ -80,9 +80,7 @@ namespace MediaView.ViewModel
             set
             {
                 _folders = value;
-                // The raised name is "ListFolderChange", not "Folders", so a binding to Folders by
-                // name is not notified when the collection is replaced.
-                OnPropertyChanged("ListFolderChange");
+                OnPropertyChanged("Folders");
             }
         }
 

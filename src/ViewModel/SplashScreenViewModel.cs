@@ -8,7 +8,6 @@ using Bellabex.LicenseCheck;
 using Bellabex.LicenseCheck.Rights;
 using Bellabex.Modules.SplashScreen.Models;
 using Bellabex.Modules.SplashScreen.ViewModels;
-using MediaView.Properties;
 
 namespace MediaView.ViewModel
 {

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace MediaView.View
+{
+    public partial class SplashScreenWindow : Window
+    {
+        public SplashScreenWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Xunit;
+
+namespace MediaView.Tests
+{
+    /// <summary>
+    /// A test whose code loads PdfViewModel, whose fields are WPF types: skipped where
+    /// PresentationCore is missing (Mono on Linux), run on Windows.
+    /// </summary>
+    public sealed class WpfFactAttribute : FactAttribute
+    {
+        public WpfFactAttribute()
+        {
+            if (Type.GetType("System.Windows.Media.Imaging.BitmapSource, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
+            {
+                Skip = "needs PresentationCore, which Mono does not have";
+            }
+        }
+    }
+}
