@@ -10,8 +10,7 @@ namespace Ghostscript.NET
 {
     public class GhostscriptVersionInfo
     {
-        public GhostscriptVersionInfo(string dllPath) { DllPath = dllPath; }
-        public string DllPath { get; }
+        public GhostscriptVersionInfo(string dllPath) { }
     }
 }
 
