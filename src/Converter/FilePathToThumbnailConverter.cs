@@ -21,7 +21,7 @@ namespace MediaView.Converter
         }
 
         /// <summary>
-        /// Scales down to fit 140x110 keeping aspect ratio, driven by the longer side; smaller
+        /// Scales down to fit 140x110 keeping aspect ratio, driven by the tighter bound; smaller
         /// images keep their size. For example 1000x500 becomes 140x70, and 300x600 becomes 55x110.
         /// </summary>
         private void ComputeThumbnailSize(Image img, out int width, out int height)
@@ -37,7 +37,7 @@ namespace MediaView.Converter
             /* Change the width and height only if image is above 140x110 */
             if (img.Height > defaultheight || img.Width > defaultwidth)
             {
-                if (img.Height >= img.Width)
+                if (img.Height * defaultwidth >= img.Width * defaultheight)
                 {
                     var ratio = img.Height / (double)defaultheight;
                     height = defaultheight;
@@ -61,6 +61,7 @@ namespace MediaView.Converter
             using (var thumbstream = new MemoryStream())
             {
                 thumb.Save(thumbstream, System.Drawing.Imaging.ImageFormat.Png);
+                thumbstream.Position = 0;
 
                 var bioImg = new System.Windows.Media.Imaging.BitmapImage();
 

@@ -72,9 +72,9 @@ namespace MediaView.ViewModel
          
          public override void Initialize()
          {
-             // The cache folder is keyed on the file name without extension, so two PDFs with the
-             // same name in different folders share one cache.
-             PdfDirectory = Path.Combine(CacheManager.CurrentCache,Path.GetFileNameWithoutExtension(MediaPath));
+             // The cache folder is keyed on the file name without extension and a hash of the full
+             // path, so two PDFs with the same name in different folders get their own cache.
+             PdfDirectory = Path.Combine(CacheManager.CurrentCache,Path.GetFileNameWithoutExtension(MediaPath) + "_" + MediaPath.GetHashCode().ToString("x8"));
              // An existing folder is taken as a finished cache; if an earlier rasterization
              // stopped midway, only the pages already written are shown.
              if (!Directory.Exists(PdfDirectory))
@@ -164,6 +164,7 @@ namespace MediaView.ViewModel
                          var rasterizedPage = rasterizer.GetPage(DesiredXDpi, DesiredYDpi, i); //Call GetPage() to fetch the desired page
 
                          rasterizedPage.Save(filename, ImageFormat.Jpeg); //save the file to disk  
+                         rasterizedPage.Dispose();
                      }
                      
                      Application.Current.Dispatcher.Invoke(() =>
@@ -199,8 +200,10 @@ namespace MediaView.ViewModel
                  for (int i = 1; i < Math.Min(4,NumberOfPage + 1); i++)
                  {
                      // The page is cloned so the bitmap outlives the rasterizer and can be used on
-                     // the UI thread.
-                     var rasterizedPage = (Bitmap)rasterizer.GetPage(DesiredXDpi, DesiredYDpi, i).Clone(); //Call GetPage() to fetch the desired page
+                     // the UI thread; the rasterizer's own page is disposed.
+                     var page = rasterizer.GetPage(DesiredXDpi, DesiredYDpi, i); //Call GetPage() to fetch the desired page
+                     var rasterizedPage = (Bitmap)page.Clone();
+                     page.Dispose();
                      // With 10 pages, page 1 reports 100 * 2 / 10 = 20.
                      int progress = 100 * (i + 1) / NumberOfPage;
                      BitmapThreadDelegate del = new BitmapThreadDelegate(BitmapUiThreadTask);
@@ -304,7 +307,7 @@ namespace MediaView.ViewModel
                          LoadPdfPage(0,  0);
                      }
                      
-                      CurrentPage--;
+                      CurrentPage = Math.Max(0, CurrentPage - 1);
                  }
                  CurrentIndex = newIndex;
              }
@@ -319,7 +322,9 @@ namespace MediaView.ViewModel
                  rasterizer.Open(MediaPath, _dllInfo, false);
                  // The rasterizer takes 1-based page numbers while index is 0-based, so one is
                  // added.
-                 var rasterizedPage = (Bitmap)rasterizer.GetPage(DesiredXDpi, DesiredYDpi, index + 1).Clone();
+                 var page = rasterizer.GetPage(DesiredXDpi, DesiredYDpi, index + 1);
+                 var rasterizedPage = (Bitmap)page.Clone();
+                 page.Dispose();
                  rasterizer.Close();
                  LoadThreadDelegate handler = new LoadThreadDelegate(LoadThread);
                  Application.Current.Dispatcher.BeginInvoke(

@@ -183,6 +183,8 @@ namespace MediaView.ViewModel
         /// </summary>
         private void StartTimer(int duration, Action action)
         {
+            // A timer left by an overlapping run is stopped first, so only one countdown runs.
+            StopTimer();
             // DispatcherTimer ticks on the thread that created it, so the Tick handler may set
             // bound properties directly.
             var timer = new DispatcherTimer

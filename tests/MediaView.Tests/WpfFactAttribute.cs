@@ -4,7 +4,7 @@ using Xunit;
 namespace MediaView.Tests
 {
     /// <summary>
-    /// A test whose code loads PdfViewModel, whose fields are WPF types: skipped where
+    /// A test whose code loads WPF types, as PdfViewModel does with its fields: skipped where
     /// PresentationCore is missing (Mono on Linux), run on Windows.
     /// </summary>
     public sealed class WpfFactAttribute : FactAttribute
