@@ -13,20 +13,20 @@ namespace MediaView.DataTemplateSelector
     {
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
-            AMediaViewModel AMediaViewModel = item as AMediaViewModel;
+            AMediaViewModel mediaViewModel = item as AMediaViewModel;
             FrameworkElement element = container as FrameworkElement;
             // Without a FrameworkElement no resource lookup is possible, so no template is chosen.
             if(element == null)
             {
                 return null;
             }
-            if (AMediaViewModel == null)
+            if (mediaViewModel == null)
             {
                 return element.FindResource(new ComponentResourceKey(typeof(ItemWindow), "DefaultOverview")) as DataTemplate;
             }
             else
             {
-                if (AMediaViewModel is ImageViewModel)
+                if (mediaViewModel is ImageViewModel)
                 {
                     return element.FindResource(new ComponentResourceKey(typeof(ItemWindow), "ImageOverview")) as DataTemplate;
                 }
