@@ -226,22 +226,22 @@ namespace MediaView.ViewModel
                 Directory.CreateDirectory(DataFolder);
             }
 
-            var directory = Directory.GetDirectories(DataFolder);
+            var directories = Directory.GetDirectories(DataFolder);
             
-            if (Directory.GetFiles(DataFolder).Length == 0 && directory.Length == 0)
+            if (Directory.GetFiles(DataFolder).Length == 0 && directories.Length == 0)
             {
                 foreach (var d in Directory.GetDirectories("Resources\\DemoDatas"))
                 {
-                    var dirInfo = Path.GetFileName(d);
-                    if (!Directory.Exists(DataFolder + dirInfo))
+                    var folderName = Path.GetFileName(d);
+                    if (!Directory.Exists(DataFolder + folderName))
                     {
-                        Directory.CreateDirectory(DataFolder + dirInfo);
+                        Directory.CreateDirectory(DataFolder + folderName);
                     }
                     foreach (var f in Directory.GetFiles(d))
                     {
-                        if (!File.Exists(DataFolder + dirInfo +"\\"+Path.GetFileName(f)))
+                        if (!File.Exists(DataFolder + folderName +"\\"+Path.GetFileName(f)))
                         {
-                            File.Copy(f,DataFolder + dirInfo+"\\"+Path.GetFileName(f));
+                            File.Copy(f,DataFolder + folderName+"\\"+Path.GetFileName(f));
                         }
                     }
                 }
@@ -257,7 +257,7 @@ namespace MediaView.ViewModel
                 }
             }
 
-            if (OnDemo==true && !Directory.Exists(DataFolder + "Guide"))
+            if (OnDemo && !Directory.Exists(DataFolder + "Guide"))
             {
                 Directory.CreateDirectory(DataFolder + "Guide");
             }
@@ -335,18 +335,18 @@ namespace MediaView.ViewModel
             SelectedIndex = 0;
         }
         
-        private void OnNavigationRequested(EDirection? obj)
+        private void OnNavigationRequested(EDirection? direction)
         {
-            if (obj == null)
+            if (direction == null)
                 return;
 
-            if (obj == EDirection.Left)
+            if (direction == EDirection.Left)
             {
                 // Wraps around: Left from 0 goes to the last item and Right from the last goes to
                 // 0; with an empty list Left gives -1.
                 SelectedIndex = SelectedIndex - 1 < 0 ? MediaList.Count - 1 : SelectedIndex - 1;
             }
-            else if (obj == EDirection.Right)
+            else if (direction == EDirection.Right)
             {
                 SelectedIndex = SelectedIndex + 1 > MediaList.Count - 1 ? 0 : SelectedIndex + 1;
             }
