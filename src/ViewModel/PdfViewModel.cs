@@ -60,12 +60,12 @@ namespace MediaView.ViewModel
              ImageSourceCollection = new ObservableCollection<string>();
              _bookReader = new BookReaderViewModel();
              MediaPath = mediaPath;
-             OnPdfSelectionCommand = new DelegateCommand(ExecuteMethod);
+             OnPdfSelectionCommand = new DelegateCommand(OnPdfSelection);
              Initialize();
          }
 
          
-      private void ExecuteMethod()
+      private void OnPdfSelection()
       {
           
       }
