@@ -63,14 +63,14 @@ namespace MediaView.Converter
                 thumb.Save(thumbstream, System.Drawing.Imaging.ImageFormat.Png);
                 thumbstream.Position = 0;
 
-                var bioImg = new System.Windows.Media.Imaging.BitmapImage();
+                var bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
 
-                bioImg.BeginInit();
-                bioImg.CacheOption = BitmapCacheOption.OnLoad;
-                bioImg.StreamSource = thumbstream;
-                bioImg.EndInit();
+                bitmapImage.BeginInit();
+                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                bitmapImage.StreamSource = thumbstream;
+                bitmapImage.EndInit();
 
-                return bioImg;
+                return bitmapImage;
             }
         }
 
