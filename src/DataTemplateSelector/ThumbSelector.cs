@@ -19,7 +19,7 @@ namespace MediaView.DataTemplateSelector
 
         /// <summary>
         /// Templates are looked up as resources keyed on ItemWindow, not read from the properties
-        /// below.
+        /// above.
         /// </summary>
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
@@ -44,7 +44,7 @@ namespace MediaView.DataTemplateSelector
                 case ItemType.Image:
                     return element.FindResource(new ComponentResourceKey(typeof(ItemWindow), "ImageThumb")) as DataTemplate;
                 default:
-                    return element.FindResource(new ComponentResourceKey(typeof(ItemWindow), "FileThumb")) as DataTemplate; ;
+                    return element.FindResource(new ComponentResourceKey(typeof(ItemWindow), "FileThumb")) as DataTemplate;
             }
             
         }
